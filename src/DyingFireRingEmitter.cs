@@ -43,7 +43,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects {
             EmitterProperties.EmissionStyle = EmissionStyle.AllTogether;
             // Additive blending brightens overlapping clouds, so many faint particles build up
             // into a glow.
-            EmitterProperties.BlendMode = MBlendMode.Add;
+            EmitterProperties.BlendMode = MBlendMode.Additive;
         }
 
         // By default this causes no particles to spawn. Fine for base, but not for our implementation.

@@ -46,7 +46,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
 			EmitterProperties.MaxParticles = 2000;
 			EmitterProperties.EmissionStyle = EmissionStyle.ONE_SHOT_ONLY_IF_NO_PARTICLES_EXIST;
 			// Additive blending brightens overlapping sprites, which makes sparks glow.
-			EmitterProperties.BlendMode = MBlendMode.Add;
+			EmitterProperties.BlendMode = MBlendMode.Additive;
 		}
 
         

@@ -47,7 +47,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
 			EmitterProperties.MaxParticles = 2000;
 			EmitterProperties.EmissionStyle = EmissionStyle.ONE_SHOT_ONLY_IF_NO_PARTICLES_EXIST;
 			// Additive blending makes overlapping flames build up brightness toward the centre.
-			EmitterProperties.BlendMode = MBlendMode.Add;
+			EmitterProperties.BlendMode = MBlendMode.Additive;
 		}
 
         

@@ -1,0 +1,13 @@
+using System;
+
+namespace MParticles.MGObjects
+{
+    public static class RandomExtensions
+    {
+        /// <summary>A random value between min and max; min may be the larger.</summary>
+        public static float Between(this Random random, float min, float max)
+        {
+            return min + (max - min) * (float)random.NextDouble();
+        }
+    }
+}
