@@ -187,7 +187,7 @@ namespace MParticles.Tests
                 {
                     Assert.Equal(new Vector3(255, 128, 0), p.Color);
                     float speed = (float)Math.Sqrt(p.Velocity.X * p.Velocity.X + p.Velocity.Y * p.Velocity.Y);
-                    Assert.Equal(55 + speed * p.Age, Distance(p.Position, 400, 300), 1);
+                    Assert.Equal(55 + speed * p.Age, Distance(p.Position, 400, 300), 0.01);
                 });
             });
         }
