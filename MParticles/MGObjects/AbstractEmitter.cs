@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MParticles.MMath;
 
 namespace MParticles.MGObjects
 {
@@ -95,22 +96,23 @@ namespace MParticles.MGObjects
             particle.Color = particle.InitialColor;
         }
 
-        // Interpolate: one random t for the whole vector, a point on the segment from min to max.
+        // Interpolate: one random t for the whole vector, a point on the segment from min to max;
+        // otherwise each component is picked on its own.
         private Vector2 Between(Vector2 min, Vector2 max, bool interpolate)
         {
             float t = RandomNumber.Between(0, 1);
-            return new Vector2(
-                interpolate ? min.X + (max.X - min.X) * t : RandomNumber.Between(min.X, max.X),
-                interpolate ? min.Y + (max.Y - min.Y) * t : RandomNumber.Between(min.Y, max.Y));
+            return new Vector2(Between(min.X, max.X, t, interpolate), Between(min.Y, max.Y, t, interpolate));
         }
 
         private Vector3 Between(Vector3 min, Vector3 max, bool interpolate)
         {
             float t = RandomNumber.Between(0, 1);
-            return new Vector3(
-                interpolate ? min.X + (max.X - min.X) * t : RandomNumber.Between(min.X, max.X),
-                interpolate ? min.Y + (max.Y - min.Y) * t : RandomNumber.Between(min.Y, max.Y),
-                interpolate ? min.Z + (max.Z - min.Z) * t : RandomNumber.Between(min.Z, max.Z));
+            return new Vector3(Between(min.X, max.X, t, interpolate), Between(min.Y, max.Y, t, interpolate), Between(min.Z, max.Z, t, interpolate));
+        }
+
+        private float Between(float min, float max, float t, bool interpolate)
+        {
+            return interpolate ? MathUtils.Lerp(min, max, t) : RandomNumber.Between(min, max);
         }
     }
 }

@@ -12,13 +12,13 @@ namespace MParticles.MGObjects
         {
             float life = particle.Age / particle.Lifetime;
             particle.Alpha = life < 0.5f
-                ? Lerp(particle.InitialAlpha, particle.MidlifeAlpha, life * 2)
-                : Lerp(particle.MidlifeAlpha, particle.FinalAlpha, life * 2 - 1);
+                ? MathUtils.Lerp(particle.InitialAlpha, particle.MidlifeAlpha, life * 2)
+                : MathUtils.Lerp(particle.MidlifeAlpha, particle.FinalAlpha, life * 2 - 1);
         }
 
         public static void UpdateScaleBasedOnLifetimeUsingLerp(Particle particle, float seconds)
         {
-            particle.Scale = Lerp(particle.InitialScale, particle.FinalScale, particle.Age / particle.Lifetime);
+            particle.Scale = MathUtils.Lerp(particle.InitialScale, particle.FinalScale, particle.Age / particle.Lifetime);
         }
 
         /// <summary>Initial to midlife over the first half of life, midlife to final over the second.</summary>
@@ -59,14 +59,9 @@ namespace MParticles.MGObjects
             particle.Position += particle.Velocity * seconds;
         }
 
-        private static float Lerp(float from, float to, float amount)
-        {
-            return from + (to - from) * amount;
-        }
-
         private static Vector3 Lerp(Vector3 from, Vector3 to, float amount)
         {
-            return new Vector3(Lerp(from.X, to.X, amount), Lerp(from.Y, to.Y, amount), Lerp(from.Z, to.Z, amount));
+            return new Vector3(MathUtils.Lerp(from.X, to.X, amount), MathUtils.Lerp(from.Y, to.Y, amount), MathUtils.Lerp(from.Z, to.Z, amount));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using MParticles.MMath;
 
 namespace MParticles.MGObjects
 {
@@ -7,7 +8,7 @@ namespace MParticles.MGObjects
         /// <summary>A random value between min and max; min may be the larger.</summary>
         public static float Between(this Random random, float min, float max)
         {
-            return min + (max - min) * (float)random.NextDouble();
+            return MathUtils.Lerp(min, max, (float)random.NextDouble());
         }
     }
 }
