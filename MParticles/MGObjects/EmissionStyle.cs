@@ -6,7 +6,7 @@ namespace MParticles.MGObjects
         Continual,
         /// <summary>ParticlesPerInterval all at once, each interval.</summary>
         AllTogether,
-        /// <summary>ParticlesPerInterval all at once, at an interval only when none of the emitter's particles is alive.</summary>
+        /// <summary>ParticlesPerInterval all at once, once an interval has passed and none of the emitter's particles is alive.</summary>
         ONE_SHOT_ONLY_IF_NO_PARTICLES_EXIST
     }
 }
