@@ -93,6 +93,8 @@ namespace SFML.Graphics
     public class RenderWindow
     {
         private readonly IntPtr CPointer;
+        // sfEvent is a 24-byte union: the type first, then a key code or a mouse x and y.
+        private readonly int[] evt = new int[6];
 
         // Titlebar | Resize | Close, CSFML's sfDefaultStyle.
         public RenderWindow(VideoMode mode, string title)
@@ -109,22 +111,20 @@ namespace SFML.Graphics
             get { return Native.sfRenderWindow_isOpen(CPointer); }
         }
 
-        // sfEvent is a 24-byte union: the type first, then a key code or a mouse x and y.
         public void DispatchEvents()
         {
-            int[] e = new int[6];
-            while (Native.sfRenderWindow_pollEvent(CPointer, e))
+            while (Native.sfRenderWindow_pollEvent(CPointer, evt))
             {
-                switch (e[0])
+                switch (evt[0])
                 {
                     case 0:
                         Closed?.Invoke(this, EventArgs.Empty);
                         break;
                     case 5:
-                        KeyPressed?.Invoke(this, new KeyEventArgs { Code = (Keyboard.Key)e[1] });
+                        KeyPressed?.Invoke(this, new KeyEventArgs { Code = (Keyboard.Key)evt[1] });
                         break;
                     case 11:
-                        MouseMoved?.Invoke(this, new MouseMoveEventArgs { X = e[1], Y = e[2] });
+                        MouseMoved?.Invoke(this, new MouseMoveEventArgs { X = evt[1], Y = evt[2] });
                         break;
                 }
             }
