@@ -49,7 +49,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
 
 			// One-second life with alpha going 1, then 0.5, then 0.
 			particle.Lifetime = 1.0f;
-			particle.InitialAlpha = 1.0f;
+			particle.Alpha = particle.InitialAlpha = 1.0f;
 			particle.MidlifeAlpha = 0.5f;
 			particle.FinalAlpha = 0.0f;
 			// Spawns right on the emitter and ignores any position range.

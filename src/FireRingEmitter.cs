@@ -75,8 +75,8 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             ParticleProperties.FinalColorMin = new Vector3(255f, 128f, 000f);
             ParticleProperties.FinalColorMax = new Vector3(255f, 128f, 000f);
 
-            // Each axis is picked in the range -75 to 75, so particles drift in any direction from
-            // the ring.
+            // Each axis is picked in the range -75 to 75; the velocity's length is the speed at
+            // which a particle moves outward along its angle.
             ParticleProperties.VelocityMin = new Vector2(-75f, -75f);
             ParticleProperties.VelocityMax = new Vector2(75f, 75f);
 

@@ -90,8 +90,8 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects {
             ParticleProperties.InterpolateMinMaxFinalColor = false;
             ParticleProperties.InterpolateMinMaxInitialColor = false;
             ParticleProperties.InterpolateMinMaxMidColor = false;
-            // Position must be interpolated so that particles spread across the segment; without
-            // it they would appear only at the two ends.
+            // Position is interpolated, so each particle starts at one random point on the
+            // segment.
             ParticleProperties.InterpolateMinMaxPosition = true;
             ParticleProperties.InterpolateMinMaxVelocity = false;
         }

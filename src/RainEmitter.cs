@@ -81,8 +81,8 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects {
             ParticleProperties.InterpolateMinMaxFinalColor = false;
             ParticleProperties.InterpolateMinMaxInitialColor = false;
             ParticleProperties.InterpolateMinMaxMidColor = false;
-            // Only position is interpolated between its min and max, which spreads the drops along
-            // the line instead of putting them only at its ends.
+            // Only position is interpolated between its min and max, which puts each drop at one
+            // random point on the line.
             ParticleProperties.InterpolateMinMaxPosition = true;
             ParticleProperties.InterpolateMinMaxVelocity = false;
         }

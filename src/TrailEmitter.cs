@@ -41,7 +41,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             // These values override the base properties after they are applied, so the
             // ParticleProperties for this emitter have no effect on these fields.
             particle.Lifetime = RandomNumber.Between(2f, 4f);
-            particle.InitialAlpha = 1f;
+            particle.Alpha = particle.InitialAlpha = 1f;
             particle.MidlifeAlpha = .25f;
             particle.FinalAlpha = 0f;
             particle.Position = EmitterProperties.Position;

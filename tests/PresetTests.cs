@@ -54,6 +54,7 @@ namespace MParticles.Tests
             system.Update(0.01f);
             Assert.Equal(200, particles.Count);
             Assert.All(particles, p => Assert.Equal(new Vector2(400, 300), p.Position));
+            Assert.All(particles, p => Assert.Equal(1f, p.Alpha));
 
             foreach (float alpha in new[] { 0.75f, 0.5f, 0.25f })
             {

@@ -64,6 +64,7 @@ namespace MParticles.Tests
             Assert.NotEmpty(first);
             Assert.NotEmpty(second);
             Assert.Equal(particles.Count, first.Count + second.Count);
+            Assert.All(particles.Where(p => p.Age == 0), p => Assert.Equal(1f, p.Alpha));
             Assert.Equal(MBlendMode.Additive, program.Systems[10].Emitters["Trail"].EmitterProperties.BlendMode);
         }
     }
