@@ -21,7 +21,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             this.OnEveryUpdate += PresetOperations.UpdateRotationBasedOnRotationVelocity;
             // Constant velocity only; no external force is applied, so smoke rises at a steady
             // speed.
-            this.OnEveryUpdate += PresetOperations.UpdatePositionBasedOnVelocity; ;
+            this.OnEveryUpdate += PresetOperations.UpdatePositionBasedOnVelocity;
 
             this.OnRefreshUserObject += RefreshUserObject;
 
