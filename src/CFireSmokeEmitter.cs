@@ -29,14 +29,12 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             global::SFML.Graphics.Texture texture = new global::SFML.Graphics.Texture("Assets\\Cloud001.png");
             global::SFML.Graphics.Sprite _reuseProjectionSprite = (new global::SFML.Graphics.Sprite(texture));
             _reuseProjectionSprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y / 2);
-            
-            // This copies the reference, not the sprite, so every particle shares one Sprite
-            // object and RefreshUserObject must set every drawn field before each draw.
-            global::SFML.Graphics.Sprite copy = _reuseProjectionSprite;
 
+            // Every particle shares one Sprite object, so RefreshUserObject must set every drawn
+            // field before each draw.
             this.OnParticleCreated += (particle) =>
             {
-                particle.UserObject = (object)copy;
+                particle.UserObject = _reuseProjectionSprite;
 
             };
 		}

@@ -25,7 +25,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             {
                 // Every particle is handed the same Sprite instance, so RefreshUserObject must set
                 // all its drawn fields each time.
-                particle.UserObject = (object)_reuseProjectionSprite;
+                particle.UserObject = _reuseProjectionSprite;
 
             };
 		}

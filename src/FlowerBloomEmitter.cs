@@ -29,13 +29,11 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             // Origin is at the bottom centre, so petals grow and turn around their base rather
             // than their middle.
             _reuseProjectionSprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y);
-            
-            // Copies the reference only; every petal draws through this one Sprite.
-            global::SFML.Graphics.Sprite copy = _reuseProjectionSprite;
 
+            // Every petal draws through this one Sprite.
             this.OnParticleCreated += (particle) =>
             {
-                particle.UserObject = (object)copy;
+                particle.UserObject = _reuseProjectionSprite;
 
             };
 		}

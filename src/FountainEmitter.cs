@@ -25,12 +25,10 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             global::SFML.Graphics.Texture texture = new global::SFML.Graphics.Texture("Assets\\1x1.png");
             global::SFML.Graphics.Sprite _reuseProjectionSprite = (new global::SFML.Graphics.Sprite(texture));
             _reuseProjectionSprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y / 2);
-            
-            global::SFML.Graphics.Sprite copy = _reuseProjectionSprite;
 
             this.OnParticleCreated += (particle) =>
             {
-                particle.UserObject = (object)copy;
+                particle.UserObject = _reuseProjectionSprite;
 
             };
 		}
