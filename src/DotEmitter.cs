@@ -19,13 +19,13 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
 
             // Doing it this way so that to make a static copy of the sprite that we will use for every particle.
             global::SFML.Graphics.Texture texture = new global::SFML.Graphics.Texture("Assets\\Smoke.png");
-            global::SFML.Graphics.Sprite _reuseProjectionSprite = (new global::SFML.Graphics.Sprite(texture));
-            _reuseProjectionSprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y / 2);
+            global::SFML.Graphics.Sprite sprite = new global::SFML.Graphics.Sprite(texture);
+            sprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y / 2);
             this.OnParticleCreated += (particle) =>
             {
                 // Every particle is handed the same Sprite instance, so RefreshUserObject must set
                 // all its drawn fields each time.
-                particle.UserObject = _reuseProjectionSprite;
+                particle.UserObject = sprite;
 
             };
 		}

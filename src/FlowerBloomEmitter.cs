@@ -25,15 +25,15 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
 
             // Doing it this way so that to make a static copy of the sprite that we will use for every particle.
             global::SFML.Graphics.Texture texture = new global::SFML.Graphics.Texture("Assets\\flower_petal.png");
-            global::SFML.Graphics.Sprite _reuseProjectionSprite = new global::SFML.Graphics.Sprite(texture);
+            global::SFML.Graphics.Sprite sprite = new global::SFML.Graphics.Sprite(texture);
             // Origin is at the bottom centre, so petals grow and turn around their base rather
             // than their middle.
-            _reuseProjectionSprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y);
+            sprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y);
 
             // Every petal draws through this one Sprite.
             this.OnParticleCreated += (particle) =>
             {
-                particle.UserObject = _reuseProjectionSprite;
+                particle.UserObject = sprite;
 
             };
 		}

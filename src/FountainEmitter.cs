@@ -23,12 +23,12 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
 
             // Doing it this way so that to make a static copy of the sprite that we will use for every particle.
             global::SFML.Graphics.Texture texture = new global::SFML.Graphics.Texture("Assets\\1x1.png");
-            global::SFML.Graphics.Sprite _reuseProjectionSprite = (new global::SFML.Graphics.Sprite(texture));
-            _reuseProjectionSprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y / 2);
+            global::SFML.Graphics.Sprite sprite = new global::SFML.Graphics.Sprite(texture);
+            sprite.Origin = new global::SFML.Window.Vector2f(texture.Size.X / 2, texture.Size.Y / 2);
 
             this.OnParticleCreated += (particle) =>
             {
-                particle.UserObject = _reuseProjectionSprite;
+                particle.UserObject = sprite;
 
             };
 		}
