@@ -12,9 +12,9 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
         {
             // All three emitters sit at (400, 500), so smoke, flames and embers line up on one
             // spot.
-            FireEmitter fireEmitter = (new FireEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } });
-            EmberEmitter emberEmitter = (new EmberEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } });
-            CFireSmokeEmitter cfireEmitter = (new CFireSmokeEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } });
+            FireEmitter fireEmitter = new FireEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } };
+            EmberEmitter emberEmitter = new EmberEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } };
+            CFireSmokeEmitter cfireEmitter = new CFireSmokeEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } };
             
             // Added in this order: smoke, then flames, then embers.
             this.Emitters.Add("CFireSmokee", cfireEmitter);

@@ -12,7 +12,7 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
         {
             // Y of 200 is higher on screen than the other presets, leaving room for particles to
             // fall.
-            FountainEmitter emitter = (new FountainEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 200.0f) } });
+            FountainEmitter emitter = new FountainEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 200.0f) } };
             this.Emitters.Add("Fountain", emitter);
         }
     }
