@@ -14,10 +14,10 @@ namespace MParticles.SFML.TestBed.Preset_Particle_Effects
             // spot.
             FireEmitter fireEmitter = new FireEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } };
             EmberEmitter emberEmitter = new EmberEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } };
-            CFireSmokeEmitter cfireEmitter = new CFireSmokeEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } };
+            CFireSmokeEmitter cfireSmokeEmitter = new CFireSmokeEmitter() { EmitterProperties = { Position = new Vector2(400.0f, 500.0f) } };
             
             // Added in this order: smoke, then flames, then embers.
-            this.Emitters.Add("CFireSmokee", cfireEmitter);
+            this.Emitters.Add("CFireSmokee", cfireSmokeEmitter);
             this.Emitters.Add("Fire", fireEmitter);
             this.Emitters.Add("Ember", emberEmitter);
         }
